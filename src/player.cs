@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class player : MonoBehaviour
+{
+    public float HP = 100;
+
+    public void HPjian(float shanghai)
+    {
+        HP -= shanghai;
+    }
+}
