@@ -14,11 +14,16 @@ public class zidan : MonoBehaviour
     static float zidanjianshaozhi;
     public float zidanv = 10;
     public float zidanat = 30;
+    /// <summary>
+    /// The weapon this round was fired from, taken when it starts.
+    /// </summary>
+    int zhonglei;
 
     // Start is called before the first frame update
     void Start()
     {
         juobj = GameObject.Find("Player");
+        zhonglei = wuqi;
        
               judaima = juobj.GetComponent<SHILIHUA>();
        
@@ -43,8 +48,8 @@ public class zidan : MonoBehaviour
 
     void OnCollisionEnter2D(Collision2D a)
     {
-        // Reads the selected weapon at hit time, not the round's kind.
-        if (wuqi == 1)
+        // Reads the round's kind, not the weapon selected at hit time.
+        if (zhonglei == 1)
         {
             if (a.gameObject.tag == "guaiwu")
             {

@@ -67,6 +67,12 @@ public class wuqi
         Assert.InRange(bullets, 6, 7);
         Assert.Equal(100 - 30 * bullets, life[0]);
         Assert.Null(GameObject.Find("jiqiang(Clone)"));
+        // Rounds still in flight after a switch hit as gun rounds.
+        Program.load();
+        run("guaiwu 0 -6", "hold 0.1", "wait 0.2", "q", "wait 1");
+        Assert.Equal(2, zidan.wuqi);
+        Assert.Equal(70, life[0]);
+        Assert.Null(GameObject.Find("jiqiang(Clone)"));
     }
 
     [Fact]
