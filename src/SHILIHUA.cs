@@ -73,17 +73,17 @@ public class SHILIHUA : MonoBehaviour
     }
     void shouleion()
     {
-        GameObject objp = Instantiate(shoulei, zuobiao, transform.rotation) as GameObject;
+        GameObject objp = Instantiate(shoulei, zuobiao, transform.rotation);
         objp.SetActive(true);
         Destroy(objp, 1f);
     }
     void dilei()
     {
-        GameObject dileib = Instantiate(dileiaa, transform.position, transform.rotation) as GameObject;
+        GameObject dileib = Instantiate(dileiaa, transform.position, transform.rotation);
         dileib.SetActive(true);
     }
     void shabao() {
-        GameObject shabaobb = Instantiate(shabao_obj, zuobiao, transform.rotation) as GameObject;
+        Instantiate(shabao_obj, zuobiao, transform.rotation);
     }
     // Update is called once per frame
     void Update()
@@ -104,7 +104,7 @@ public class SHILIHUA : MonoBehaviour
                 {
                     AudioSource.PlayClipAtPoint(AK, transform.position);
                     fashecan = false;
-                    GameObject qiangs = Instantiate(jiqiang, transform.position, transform.rotation) as GameObject;
+                    Instantiate(jiqiang, transform.position, transform.rotation);
 
                 }
                 else { qie_can = true; } jujiqiangyupian.SetActive(false);
@@ -172,7 +172,7 @@ public class SHILIHUA : MonoBehaviour
                     zuobiao = shouleifanweia.transform.position;
                     numshuolei--;
                     fashecan = false;
-                    GameObject objp = Instantiate(shouleitouzhi, transform.position, transform.rotation) as GameObject;
+                    GameObject objp = Instantiate(shouleitouzhi, transform.position, transform.rotation);
                     objp.GetComponent<shouleixuanzhuan>().a = zuobiao;
                     print("zuobiao" + zuobiao);
 
