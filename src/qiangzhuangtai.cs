@@ -11,6 +11,6 @@ public class qiangzhuangtai : MonoBehaviour
 
     public void qie()
     {
-        wenzi.text = mingzi[(zidan.wuqi - 1) % 5];
+        wenzi.text = mingzi[(zidan.wuqi - 1) % mingzi.Length];
     }
 }
